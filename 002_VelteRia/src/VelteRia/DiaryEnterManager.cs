@@ -37,7 +37,7 @@ namespace VelteRia
         public DalvoLin.DiaryEnter getDiaryEnterById(int Id)
         {
             List<DalvoLin.DiaryEnter> allDiaryEnter = diaryService.getAllDiaryEnter();
-            DalvoLin.DiaryEnter result = new Model.DiaryEnter();
+            DalvoLin.DiaryEnter result = new DalvoLin.DiaryEnter();
             foreach (DalvoLin.DiaryEnter diary in allDiaryEnter)
             {
                 if (diary._ID == Id)

@@ -22,7 +22,7 @@ namespace FenveTra
             }
             else
             {
-                List<DiaryEnter> li = new List<Model.DiaryEnter>();
+                List<DiaryEnter> li = new List<DalvoLin.DiaryEnter>();
                 foreach (DataRow dr in dt.Rows)
                 {
                     DiaryEnter de = new DiaryEnter();
@@ -145,7 +145,7 @@ namespace FenveTra
             }
             else
             {
-                List<DiaryEnter> li = new List<Model.DiaryEnter>();
+                List<DiaryEnter> li = new List<DalvoLin.DiaryEnter>();
                 foreach (DataRow dr in dt.Rows)
                 {
                     DiaryEnter de = new DiaryEnter();
