@@ -37,7 +37,7 @@ namespace Example
         {
             Console.WriteLine(title + "：");
             List<DiaryEnter> all = manager.getAllDiaryEnter();
-            foreach (DiaryEnter diary in all ?? new List<DiaryEnter>())
+            foreach (DiaryEnter diary in all)
             {
                 Print(diary);
             }

@@ -184,28 +184,14 @@ namespace System.Data.SqlClient
         }
     }
 
+    // GetReader 的返回类型：拿着 SQLite 的读取器
     public class SqlDataReader
     {
-        private readonly SqliteDataReader inner;
+        internal readonly SqliteDataReader Inner;
 
         internal SqlDataReader(SqliteDataReader inner)
         {
-            this.inner = inner;
-        }
-
-        public bool Read()
-        {
-            return inner.Read();
-        }
-
-        public object this[string name]
-        {
-            get { return inner[name]; }
-        }
-
-        public void Close()
-        {
-            inner.Close();
+            Inner = inner;
         }
     }
 }
