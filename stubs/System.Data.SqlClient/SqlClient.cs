@@ -27,9 +27,6 @@ namespace System.Data.SqlClient
         public void Open()
         {
             Inner.Open();
-            SqliteCommand cmd = Inner.CreateCommand();
-            cmd.CommandText = "create table if not exists __procedures(name text primary key, body text)";
-            cmd.ExecuteNonQuery();
         }
 
         public void Close()
@@ -124,7 +121,7 @@ namespace System.Data.SqlClient
             Match procedure = CreateProcedure.Match(text);
             if (procedure.Success)
             {
-                cmd.CommandText = "insert or replace into __procedures(name, body) values($name, $body)";
+                cmd.CommandText = "create table if not exists __procedures(name text primary key, body text); insert or replace into __procedures(name, body) values($name, $body)";
                 cmd.Parameters.AddWithValue("$name", procedure.Groups[1].Value);
                 cmd.Parameters.AddWithValue("$body", procedure.Groups[2].Value);
                 return cmd;
