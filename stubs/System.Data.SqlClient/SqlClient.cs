@@ -168,15 +168,13 @@ namespace System.Data.SqlClient
                 {
                     dataTable.Columns.Add(reader.GetName(i), typeof(object));
                 }
-                int count = 0;
                 while (reader.Read())
                 {
                     object[] values = new object[reader.FieldCount];
                     reader.GetValues(values);
                     dataTable.Rows.Add(values);
-                    count++;
                 }
-                return count;
+                return dataTable.Rows.Count;
             }
         }
     }
