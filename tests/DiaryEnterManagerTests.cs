@@ -128,6 +128,8 @@ namespace Tests
             Assert.Equal(75m, manager.EndMoney());
             Assert.Equal(70m, manager.EndMoney(3));
             Assert.Equal(100m, manager.EndMoney(2));
+            //第一条之前没有记录：余额从 0 开始
+            Assert.Equal(0m, manager.EndMoney(1));
         }
 
         [Fact]

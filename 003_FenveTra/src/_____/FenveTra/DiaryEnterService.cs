@@ -82,6 +82,10 @@ namespace FenveTra
             {
 
                 DataTable dt = dbHelp.GetTable(strSql, new SqlParameter[] { new SqlParameter("@id", id) });
+                if (dt.Rows.Count < 1)
+                {
+                    return 0;
+                }
                 return Convert.ToDecimal(dt.Rows[0]["Balance"]);
             }
             catch
