@@ -4,8 +4,6 @@ using System.Linq;
 using System.Data.SqlClient;
 using DalvoLin;
 using System.Data;
-using System.Data.SqlClient;
-using DalvoLin;
 
 
 namespace FenveTra
@@ -22,7 +20,7 @@ namespace FenveTra
             }
             else
             {
-                List<DiaryEnter> li = new List<DalvoLin.DiaryEnter>();
+                List<DiaryEnter> li = new List<DiaryEnter>();
                 foreach (DataRow dr in dt.Rows)
                 {
                     DiaryEnter de = new DiaryEnter();
@@ -149,7 +147,7 @@ namespace FenveTra
             }
             else
             {
-                List<DiaryEnter> li = new List<DalvoLin.DiaryEnter>();
+                List<DiaryEnter> li = new List<DiaryEnter>();
                 foreach (DataRow dr in dt.Rows)
                 {
                     DiaryEnter de = new DiaryEnter();
