@@ -62,16 +62,14 @@ namespace FenveTra
                 new SqlParameter("@balance",Balance)
 
             };
-            int cont = dbHelp.ExecuteNonQueryProc("usp_diaryenter_insert", sqlPara);
-            return cont;
+            return dbHelp.ExecuteNonQueryProc("usp_diaryenter_insert", sqlPara);
         }
 
 
         public int DeleteDiaryEnterById(int id)
         {
             SqlParameter[] sqlPara = { new SqlParameter("@ID", id) };
-            int cont = dbHelp.ExecuteNonQueryProc("usp_diaryenter_delete", sqlPara);
-            return cont;
+            return dbHelp.ExecuteNonQueryProc("usp_diaryenter_delete", sqlPara);
         }
         public decimal EndMoney(int id)
         {
@@ -132,8 +130,7 @@ namespace FenveTra
                 new SqlParameter("@balance",Balance)
 
             };
-            int cont = dbHelp.ExecuteNonQueryProc("usp_diaryenter_update", sqlPara);
-            return cont;
+            return dbHelp.ExecuteNonQueryProc("usp_diaryenter_update", sqlPara);
         }
 
 
